@@ -97,12 +97,21 @@ namespace MIREVIK.Param
             return Conn.UserDel(username);
         }
         /// <summary>
-        /// Only checks the credentials and returns DBConn's result; it doesn't set UserName or
-        /// UserRight or raise OnUserLogon.
+        /// Returns DBConn's result; when it isn't -1, also sets UserName, UserPwd and UserRight and
+        /// raises OnUserLogon.
         /// </summary>
         public int UserLogon(string username, string pwd)
         {
-            return Conn.UserCheckLogin(username, pwd);
+            int right = Conn.UserCheckLogin(username, pwd);
+            if (right != -1)
+            {
+                UserName = username;
+                UserPwd = pwd;
+                UserRight = right;
+                if (OnUserLogon != null)
+                    OnUserLogon(username, right);
+            }
+            return right;
         }
         public DataSet GetRecord(DateTime dt1, DateTime dt2)
         {
