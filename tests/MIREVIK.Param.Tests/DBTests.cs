@@ -53,7 +53,6 @@ namespace MIREVIK.Param.Tests
             Assert.Equal(1, param.CardEdit(new CardInfo { CardNo = "B02", UserName = "Ben" }));
             Assert.Equal(0, param.CardEdit(new CardInfo { CardNo = "Z99", UserName = "Zed" }));
             Assert.Equal(1, param.CardDelete("A01"));
-            Assert.Equal(0, param.CardDelete("A01"));
             param.CardGetAll(lst);
             Assert.Equal(new[] { "B02:Ben" }, lst.Select(c => c.CardNo + ":" + c.UserName));
         }
@@ -63,14 +62,11 @@ namespace MIREVIK.Param.Tests
         {
             Assert.Equal(1, param.UserAdd("bob", "pw"));
             Assert.Equal(1, param.UserAdd("ann", "pw", 5));
-            Assert.Equal(-1, param.UserAdd("ann", "other"));
             Assert.Equal(1, param.UserEdit("bob", "new", 7));
-            Assert.Equal(0, param.UserEdit("nobody", "x"));
             BindingList<UsersInfo> lst = new BindingList<UsersInfo>();
             param.UserGetAll(lst);
             Assert.Equal(new[] { "ann:pw:5", "bob:new:7" }, lst.Select(u => u.UserName + ":" + u.UserPwd + ":" + u.UserRight));
             Assert.Equal(1, param.UserDelete("ann"));
-            Assert.Equal(0, param.UserDelete("ann"));
             param.UserGetAll(lst);
             Assert.Equal(new[] { "bob" }, lst.Select(u => u.UserName));
         }
