@@ -329,7 +329,7 @@ namespace MIREVIK.Param
         /// <returns>返回显示内容</returns>
         protected DialogResult ShowMessage(string s, MessageBoxButtons button)
         {
-            return ShowMessageBox(s, button, 0);
+            return ShowMessageBox(s, button, YOWOparam.Language);
         }
 
         /// <summary>
@@ -421,6 +421,10 @@ namespace MIREVIK.Param
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && (FrmMsg != null))
+            {
+                FrmMsg.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -113,11 +113,11 @@ namespace MIREVIK.Param
                      
             try
             {
-                // A missing or unparsable file leaves configDoc empty, so the steps below build a
-                // new document and Save overwrites the old file with it.
+                // A missing file leaves configDoc empty, so the steps below build a new document
+                // and Save creates the file; any other load error is thrown and the file is kept.
                 configDoc.Load(CfgPath);
             }
-            catch (Exception)//无文件时创建文件后返回
+            catch (Exception) when (!File.Exists(CfgPath))//无文件时创建文件后返回
             {
 
             }

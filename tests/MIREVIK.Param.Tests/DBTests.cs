@@ -5,6 +5,7 @@
 using System;
 using System.ComponentModel;
 using System.Data;
+using System.IO;
 using System.Linq;
 using MIREVIK.DB.Data;
 using MySqlConnector;
@@ -127,6 +128,10 @@ namespace MIREVIK.Param.Tests
             Assert.Equal("Light", new ZENLETECUserParam { UserName = "bob" }.GetConfigValue("Theme"));
             Assert.Equal("", shared.GetConfigValue("Never"));
             Assert.Equal("", new ZENLETECUserParam { UserName = "ann" }.GetConfigValue("Theme"));
+
+            File.WriteAllText(Path.Combine("Config", "Config.xml"), "<config><Theme>Blue</Theme>");
+            Assert.ThrowsAny<Exception>(() => shared.SetConfig("Port", "9"));
+            Assert.Equal("<config><Theme>Blue</Theme>", File.ReadAllText(Path.Combine("Config", "Config.xml")));
         }
     }
 }

@@ -49,6 +49,11 @@ namespace MIREVIK.Param.Tests
             WhenShown<FrmMsgBox>(f => { captions = Buttons(f).Select(b => b.Text).ToArray(); Buttons(f).First().PerformClick(); });
             Assert.Equal(DialogResult.Yes, FormBase.ShowMessageBox("删除?", MessageBoxButtons.YesNo, 0));
             Assert.Equal(new[] { "是", "否" }, captions);
+
+            param.Language = 1;
+            WhenShown<FrmMsgBox>(f => { captions = Buttons(f).Select(b => b.Text).ToArray(); Buttons(f).Last().PerformClick(); });
+            Assert.Equal(DialogResult.No, new TestForm(param).ShowMessage("Delete?", MessageBoxButtons.YesNo));
+            Assert.Equal(new[] { "Yes", "No" }, captions);
         }
 
         [Fact]

@@ -31,6 +31,7 @@ namespace MIREVIK.Param.Tests
         public new bool GetIntParam(string sKey, out int Param) { return base.GetIntParam(sKey, out Param); }
         public new bool GetBoolParam(string sKey, out bool Param) { return base.GetBoolParam(sKey, out Param); }
         public new void EnmuParam(Action<string, string> OutRow) { base.EnmuParam(OutRow); }
+        public new DialogResult ShowMessage(string s, MessageBoxButtons button) { return base.ShowMessage(s, button); }
 
         /// <summary>
         /// Makes a new empty current directory, so each test has its own Config folder.
