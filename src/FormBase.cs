@@ -197,10 +197,9 @@ namespace MIREVIK.Param
         /// <returns>返回True表示有对应Key的Int型参数</returns>
         protected bool GetIntParam(string sKey, out int Param)
         {
-            string s = GetParam(sKey);
             // A stored "42" gives Param = 42 and true; a missing or non-numeric value such as
             // "abc" gives Param = 0 and false.
-            return int.TryParse(s, out Param); // 转换参数并返回参数
+            return int.TryParse(GetParam(sKey), out Param); // 转换参数并返回参数
         }
 
         /// <summary>
@@ -211,10 +210,9 @@ namespace MIREVIK.Param
         /// <returns>返回True表示有对应Key的Bool型参数</returns>
         protected bool GetBoolParam(string sKey, out bool Param)
         {
-            string s = GetParam(sKey);
             // "True" or "false" in any letter case parses; "1" or "yes" gives Param = false and
             // returns false.
-            return Boolean.TryParse(s, out Param); // 转换参数并返回参数
+            return Boolean.TryParse(GetParam(sKey), out Param); // 转换参数并返回参数
         }
 
         /// <summary>
