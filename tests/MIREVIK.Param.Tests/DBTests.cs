@@ -1,5 +1,5 @@
 /*
- * The card, user, logon and record jobs through ZENLETECParam against the MariaDB that setup.sh
+ * The card, user, logon and record calls of ZENLETECParam against the MariaDB that setup.sh
  * starts, and the Config.xml values of ZENLETECUserParam.
  */
 using System;

@@ -1,5 +1,5 @@
 /*
- * FormBase's window jobs: message, input and progress boxes, hosting in a Panel, ShowDialogEx
+ * FormBase's window helpers: message, input and progress boxes, hosting in a Panel, ShowDialogEx
  * and key shortcuts. A modal box is answered from a timer that finds it in Application.OpenForms.
  */
 using System;
